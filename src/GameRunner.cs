@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class GameRunner : MonoBehaviour
 {
+    public GameObject player, hazardTosser;
+    private bool paused;
+
     /// <summary>
     /// Starts frozen so the first run waits for a key press, the same as after a game over.
     /// </summary>

@@ -3,6 +3,12 @@ using UnityEngine;
 
 public partial class HazardTosser : MonoBehaviour
 {
+    public GameObject gameRunner;
+    public Transform[] hazardList;
+    public LayerMask playerLayerMask;
+    private float timer, hazardSpace, randomSpace, deleteDistance;
+    private List<Transform> activeHazards, destroyThese;
+
     void Start()
     {
         timer = 0;

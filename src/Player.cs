@@ -2,6 +2,16 @@ using UnityEngine;
 
 public partial class Player : MonoBehaviour
 {
+    public Sprite run1, run2, duck1, duck2, jump, dead;
+    public float sizeX, sizeY, duckSizeX, duckSizeY;
+    public LayerMask floorLayerMask;
+    private Rigidbody2D rigidbody2d;
+    private BoxCollider2D boxCollider2d;
+    private Sprite[,] sprites;
+    private int leg, duck;
+    private float timer, duckOffset, fastFallForce;
+    private bool extinct, fallFaster;
+
     void Start()
     {
         rigidbody2d = transform.GetComponent<Rigidbody2D>();
