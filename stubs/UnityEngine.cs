@@ -131,7 +131,7 @@ public static class Physics2D
     public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
     {
         return new RaycastHit2D(Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0)
-            .OrderBy(c => Enter(origin, size, direction, c)).FirstOrDefault(c => Enter(origin, size, direction, c) <= distance));
+            .Select(c => (c, at: Enter(origin, size, direction, c))).Where(h => h.at <= distance).OrderBy(h => h.at).FirstOrDefault().c);
     }
 
     // A falling body that overlaps a solid collider lands on its top.
