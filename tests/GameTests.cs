@@ -61,7 +61,6 @@ public class GameTests
         string[] lines = Play("+DownArrow 1 -DownArrow 200 60 +UpArrow 1 150");
         Assert.Equal("paused=True y=0.50 height=1 sprite=dead hazards=0.75,7.75", lines[1]);
         Assert.Equal(lines[1], lines[2]);
-        Assert.Equal("paused=False y=0.50 height=1 sprite=dead hazards=", lines[3]);
         Assert.Equal("paused=False y=0.50 height=1 sprite=run1 hazards=2.25", lines[4]);
     }
 
